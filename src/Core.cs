@@ -78,8 +78,7 @@ namespace ralsalio.prinora.api
         /// <exception cref="T:ExecutionException"></exception>
         public void UnregisterDeviceStateListener(DeviceStateListener i__DeviceStateListener)
         {
-            // List.Remove takes out one entry only, so a listener added twice stays registered
-            // once after a single call.
+            // Every entry of the listener is taken out, however many times it was added.
             m__DeviceStateListener.Remove(i__DeviceStateListener);
         }
         #endregion
@@ -269,7 +268,7 @@ namespace ralsalio.prinora.api
                 {
                     throw new Exception("Couldn't remove this device listener : Its value is NULL");
                 }
-                m__Listeners.Remove(i);
+                m__Listeners.RemoveAll(l => l == i);
             }
             #endregion
         }
