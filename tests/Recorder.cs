@@ -20,6 +20,18 @@ namespace ralsalio.prinora.api.Tests
             return new Core(log, level, Encoding.ASCII.GetBytes(config));
         }
 
+        /// <summary>A core with the initialized scanner SIM-1 and an acquisition that tells this recorder.</summary>
+        public Acquisition Open(AcquisitionType type, string config = "")
+        {
+            Core core = NewCore(new Recorder(), LogLevel.DEBUG, "STUB/DEVICES=SIM-1\n" + config);
+            core.InitializeDevice("SIM-1");
+            Acquisition acq = core.CreateAcquisition(new AcquisitionDescriptor(type), "SIM-1");
+            acq.RegisterAcquisitionStateListener(this);
+            acq.RegisterItemStateListener(this);
+            acq.RegisterLiveListener(this);
+            return acq;
+        }
+
         public void ShowMessage(LogLevel level, string message) { Logs.Add(level + " " + message); }
         public void StateChanged(string id, DeviceState state) { Devices.Add(id + " " + state); }
         public void StateChanged(AcquisitionState state) { States.Add(state); }
