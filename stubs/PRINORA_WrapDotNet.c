@@ -387,8 +387,11 @@ void CSharp_CoreInternal_InitializeDevice(Core *c, const char *id) {
 }
 
 void CSharp_CoreInternal_CloseDevice(Core *c, const char *id) {
+  char *name;
   if (!c || !check_device(c, id, 1)) return;
-  vec_remove(&c->initialized, c->initialized.v[find_initialized(c, id)]);
+  name = c->initialized.v[find_initialized(c, id)];
+  vec_remove(&c->initialized, name);
+  free(name);
   log_message(c, LOG_INFORMATION, "device %s closed", id);
   notify_device(c, id, DEVICE_DISCONNECTED);
 }
