@@ -535,10 +535,9 @@ static Image *new_image(Core *c, int w, int h, const Desc *desc) {
   if (!img) return NULL;
   img->w = w;
   img->h = h;
-  img->pix = malloc((size_t)w * h);
-  img->desc = alloc(c, sizeof *img->desc);
-  if (!img->pix || !img->desc) {
-    if (!img->pix) fail(c, EX_MEMORY_ALLOCATION, "out of memory");
+  img->pix = alloc(c, (size_t)w * h);
+  img->desc = img->pix ? alloc(c, sizeof *img->desc) : NULL;
+  if (!img->desc) {
     free(img->pix);
     free(img);
     return NULL;
