@@ -45,7 +45,7 @@ public class Acquisition
 				}
 			}
 
-			foreach( ItemStateListener k in m__Listeners )
+			foreach( ItemStateListener k in m__Listeners.ToArray() )
 			{
 				k.StateChanged(l);
 			}
@@ -113,7 +113,7 @@ public class Acquisition
 
 		public override void StateChanged(AcquisitionState i__State)
 		{
-			foreach( AcquisitionStateListener k in m__Listeners )
+			foreach( AcquisitionStateListener k in m__Listeners.ToArray() )
 			{
 				k.StateChanged(i__State);
 			}
@@ -174,11 +174,14 @@ public class Acquisition
 		}
 
 		/// <summary>
-		/// Listeners run in registration order, on whichever thread the native side calls back.
+		/// Listeners run in registration order, on whichever thread the native side calls back; they
+		/// are taken from a copy made under the lock that Add and Remove hold.
 		/// </summary>
 		public override void Live(AcquisitionDescriptor i__CorrespondingItem, Image i__Image, LiveData liveData)
 		{
-			foreach( LiveListener k in m__Listeners )
+			LiveListener[] l;
+			lock(m__Listeners) { l = m__Listeners.ToArray(); }
+			foreach( LiveListener k in l )
 			{
 				k.Live( i__CorrespondingItem, i__Image, liveData );
 			}
@@ -209,12 +212,12 @@ public class Acquisition
 
 		public void Add(LiveListener i) { 
 			if(i==null) { throw(new Exception("Couldn't add this log listener : Its value is NULL")); }
-			m__Listeners.Add(i); 
+			lock(m__Listeners) { m__Listeners.Add(i); }
 		}
 		
 		public void Remove(LiveListener i) { 
 			if(i==null) { throw(new Exception("Couldn't remove this log listener : Its value is NULL"));	}
-			m__Listeners.Remove(i); 
+			lock(m__Listeners) { m__Listeners.Remove(i); }
 		}
 
 		private List<LiveListener> m__Listeners;	

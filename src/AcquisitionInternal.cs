@@ -167,12 +167,13 @@ internal class AcquisitionInternal : IDisposable {
       // between them, indexes may no longer match the count. A negative count throws
       // OverflowException, which ends in the null return.
       bioDatas = new BiometricData[PRINORA_WrapDotNetPINVOKE.AcquisitionInternal_GetNbBestCaptures(swigCPtr, AcquisitionDescriptor.getCPtr(i__SelectedItems))];
+      if (PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Pending) throw PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Retrieve();
       if (bioDatas == null) throw new Exception("Could not create the devices list");
       for (int i = 0; i < bioDatas.Length; ++i) {
         // Each item is wrapped as owning, so disposing or finalizing a returned BiometricData
-        // deletes its native object. The pending-exception check is skipped here, so a native
-        // error in this loop is not raised in this method.
+        // deletes its native object. A native error in this loop ends in the null return.
         bioDatas[i] = new BiometricData(PRINORA_WrapDotNetPINVOKE.AcquisitionInternal_GetBestCaptureFromIndex(swigCPtr, AcquisitionDescriptor.getCPtr(i__SelectedItems), i), true);
+        if (PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Pending) throw PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Retrieve();
       }
     }
     catch (Exception ex) {
@@ -205,9 +206,11 @@ internal class AcquisitionInternal : IDisposable {
     BiometricData[] bioDatas = null;
     try {
       bioDatas = new BiometricData[PRINORA_WrapDotNetPINVOKE.AcquisitionInternal_GetNbAllCaptures(swigCPtr, AcquisitionDescriptor.getCPtr(i__SelectedItems))];
+      if (PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Pending) throw PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Retrieve();
       if (bioDatas == null) throw new Exception("Could not create the devices list");
       for (int i = 0; i < bioDatas.Length; ++i) {
         bioDatas[i] = new BiometricData(PRINORA_WrapDotNetPINVOKE.AcquisitionInternal_GetAllCaptureFromIndex(swigCPtr, AcquisitionDescriptor.getCPtr(i__SelectedItems), i), true);
+        if (PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Pending) throw PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Retrieve();
       }
     }
     catch (Exception ex) {

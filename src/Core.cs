@@ -223,9 +223,8 @@ namespace ralsalio.prinora.api
             #region Methods from parent
             public override void StateChanged(string i__DeviceID, DeviceState i__DeviceState)
             {
-                // A listener that adds or removes listeners during this loop makes foreach throw,
-                // because the list is iterated directly.
-                foreach (DeviceStateListener __Listener in m__Listeners)
+                // Iterates over a copy, so a listener may add or remove listeners during this loop.
+                foreach (DeviceStateListener __Listener in m__Listeners.ToArray())
                 {
                     __Listener.StateChanged(i__DeviceID, i__DeviceState);
                 }

@@ -53,6 +53,7 @@ internal class CoreInternal : IDisposable {
        swigCPtr = new HandleRef(this, PRINORA_WrapDotNetPINVOKE.new_CoreInternal(LogListenerInternal.getCPtr(i__LogListener), (int)i__LogLevel, i__ConfigBlockData, (uint)i__ConfigBlockData.Length));
        // Ownership is set after construction, so Dispose deletes the native core created here.
        swigCMemOwn = true;
+       if (PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Pending) throw PRINORA_WrapDotNetPINVOKE.SWIGPendingException.Retrieve();
   }
 
   /// <summary>

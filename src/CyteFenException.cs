@@ -50,7 +50,9 @@ public class CyteFenException : System.ApplicationException, global::System.IDis
  * returns: error message within the exception<br> 
  */  
   public virtual string getErrorMessage() {
-    // Reads the message from the wrapped native object, not from Message.
+    // Reads the message from the wrapped native object; without one (built from a message, or
+    // disposed), from Message.
+    if (swigCPtr.Handle == IntPtr.Zero) return Message;
     string ret = PRINORA_WrapDotNetPINVOKE.CyteFenException_getErrorMessage(swigCPtr);
     return ret;
   }

@@ -172,6 +172,27 @@ namespace ralsalio.prinora.api.Tests
         }
 
         [Fact]
+        public void ListenersMayUnregisterThemselvesWhileTold()
+        {
+            Leaver leaver = new Leaver();
+            Acquisition acq = leaver.Acquisition = new Recorder().Open(AcquisitionType.SLAP_RIGHT_FOUR);
+            acq.RegisterAcquisitionStateListener(leaver);
+            acq.RegisterItemStateListener(leaver);
+            acq.RegisterLiveListener(leaver);
+            acq.RegisterAcquisitionStateListener(events);
+            acq.RegisterItemStateListener(events);
+            acq.RegisterLiveListener(events);
+
+            acq.StartOrContinue();
+            acq.StartOrContinue();
+
+            Assert.Equal(3, leaver.Told);
+            Assert.Equal(2, events.Frames.Count);
+            Assert.NotEmpty(events.States);
+            Assert.NotEmpty(events.Items);
+        }
+
+        [Fact]
         public void CloseTellsEachListenerOnceAndNothingAfter()
         {
             Acquisition acq = events.Open(AcquisitionType.SLAP_ALL);

@@ -73,6 +73,9 @@ namespace ralsalio.prinora.api.Tests
             Assert.False(acq.HasCaptures(new AcquisitionDescriptor(AcquisitionType.SLAP_LEFT_FOUR)));
             Assert.Single(best);
             Assert.Equal(2, all.Length);
+            Assert.Null(acq.GetBestCaptures(null));
+            Assert.Null(acq.GetAllCaptures(null));
+            Assert.True(acq.HasCaptures(Slaps));
             Assert.Equal(all[1].GetTemplate(T.BIOITEM_TYPE_FLAT_RIGHT_FORE, TemplateFormat.PROPRIETARY),
                          best[0].GetTemplate(T.BIOITEM_TYPE_FLAT_RIGHT_FORE, TemplateFormat.PROPRIETARY));
         }

@@ -90,6 +90,22 @@ namespace ralsalio.prinora.api.Tests
         }
 
         [Fact]
+        public void AListenerMayUnregisterItselfWhileTold()
+        {
+            Core core = Recorder.NewCore(log, LogLevel.DEBUG, "STUB/DEVICES=SIM-1");
+            Leaver leaver = new Leaver { Core = core };
+            Recorder devices = new Recorder();
+            core.RegisterDeviceStateListener(leaver);
+            core.RegisterDeviceStateListener(devices);
+
+            core.InitializeDevice("SIM-1");
+            core.InitializeDevice("SIM-1");
+
+            Assert.Equal(1, leaver.Told);
+            Assert.Equal(new[] { "SIM-1 CONNECTED", "SIM-1 CONNECTED" }, devices.Devices);
+        }
+
+        [Fact]
         public void CalibrationNeedsAnInitializedDevice()
         {
             Core core = Recorder.NewCore(log, LogLevel.INFORMATION, "STUB/DEVICES=SIM-1");
@@ -146,6 +162,7 @@ namespace ralsalio.prinora.api.Tests
             Assert.Contains("nope", e.getErrorMessage());
             Assert.Equal(new[] { "WARNING unknown device nope" }, log.Logs);
             core.InitializeDevice("SIM-1");
+            Assert.Equal("no scanner", new DeviceErrorException("no scanner").getErrorMessage());
         }
     }
 }

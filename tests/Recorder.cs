@@ -39,4 +39,18 @@ namespace ralsalio.prinora.api.Tests
         public void Live(AcquisitionDescriptor items, Image image, LiveData live) { FrameImages.Add(image); Frames.Add(live); }
         public void Closing() { Closings++; }
     }
+
+    /// <summary>Unregisters itself from the core or the acquisition the first time it is told anything.</summary>
+    public class Leaver : DeviceStateListener, AcquisitionStateListener, ItemStateListener, LiveListener
+    {
+        public Core Core;
+        public Acquisition Acquisition;
+        public int Told;
+
+        public void StateChanged(string id, DeviceState state) { Told++; Core.UnregisterDeviceStateListener(this); }
+        public void StateChanged(AcquisitionState state) { Told++; Acquisition.UnregisterAcquisitionStateListener(this); }
+        public void StateChanged(List<ItemStateData> items) { Told++; Acquisition.UnregisterItemStateListener(this); }
+        public void Live(AcquisitionDescriptor items, Image image, LiveData live) { Told++; Acquisition.UnregisterLiveListener(this); }
+        public void Closing() { }
+    }
 }
