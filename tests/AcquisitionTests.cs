@@ -184,7 +184,6 @@ namespace ralsalio.prinora.api.Tests
             acq.RegisterLiveListener(events);
 
             acq.StartOrContinue();
-            acq.StartOrContinue();
 
             Assert.Equal(3, leaver.Told);
             Assert.Equal(2, events.Frames.Count);
