@@ -142,7 +142,7 @@ public class Image : global::System.IDisposable {
  * returns: the image's horizontal resolution<br> 
  */  
   public float GetResolution() {
-    return (float)PRINORA_WrapDotNetPINVOKE.Image_GetResolution(swigCPtr);
+    return PRINORA_WrapDotNetPINVOKE.Image_GetResolution(swigCPtr);
   }
 
 /**   
