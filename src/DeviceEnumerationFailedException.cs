@@ -13,7 +13,7 @@ public class DeviceEnumerationFailedException : DeviceErrorException {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
-  internal static new HandleRef getCPtr(DeviceEnumerationFailedException obj) {
+  internal static HandleRef getCPtr(DeviceEnumerationFailedException obj) {
     return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 

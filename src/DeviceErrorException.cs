@@ -14,7 +14,7 @@ public class DeviceErrorException : CyteFenException {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
-  internal static new HandleRef getCPtr(DeviceErrorException obj) {
+  internal static HandleRef getCPtr(DeviceErrorException obj) {
     return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 

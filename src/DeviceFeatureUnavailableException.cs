@@ -13,7 +13,7 @@ public class DeviceFeatureUnavailableException : DeviceErrorException {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
-  internal static new HandleRef getCPtr(DeviceFeatureUnavailableException obj) {
+  internal static HandleRef getCPtr(DeviceFeatureUnavailableException obj) {
     return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 

@@ -14,7 +14,7 @@ public class MemoryAllocationException : CyteFenException {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
-  internal static new HandleRef getCPtr(MemoryAllocationException obj) {
+  internal static HandleRef getCPtr(MemoryAllocationException obj) {
     return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
